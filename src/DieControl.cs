@@ -83,7 +83,7 @@ namespace MultiDiePlugin.Dalmevia16 {
                 "DieDiameter",
                 typeof(double),
                 typeof(DieControl),
-                new PropertyMetadata(80d));
+                new PropertyMetadata(diam));
 
         public double DieDiameter {
             get { return (double)GetValue(DieDiameterProperty); }
