@@ -207,11 +207,11 @@ namespace MultiDiePlugin.Dalmevia16 {
             DieDescriptionChanged?.Invoke(tbDieDescription.Text, this);
         }
 
-        bool _userLabelForDescription;
+        bool _useLabelForDescription;
         public bool UseLabelForDescription {
-            get { return _userLabelForDescription; }
+            get { return _useLabelForDescription; }
             set {
-                _userLabelForDescription = value;
+                _useLabelForDescription = value;
                 textBlockDescriptionContainer.Visibility = value ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
                 borderedLabel.Visibility = value ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
             }
