@@ -80,8 +80,7 @@ namespace MultiDiePlugin.Dalmevia16 {
             get {
                 // This reads the resource that each die's Width and Height use, so changing the
                 // radius resizes all dies but not their canvas positions.
-                double width = (double)Resources["ButtonDiameter"];
-                return width / 2;
+                return (double)Resources["ButtonDiameter"] / 2;
             }
             set {
                 Resources["ButtonDiameter"] = value * 2;
@@ -152,8 +151,7 @@ namespace MultiDiePlugin.Dalmevia16 {
             }
 
             // A key that is missing from the legend still highlights the die, in yellow.
-            System.Windows.Media.Color col = Legend.LegendPair.ContainsKey(newKey) ? Legend.LegendPair[newKey] : Colors.Yellow;
-            dieCtrl.HighlightColor = col;
+            dieCtrl.HighlightColor = Legend.LegendPair.ContainsKey(newKey) ? Legend.LegendPair[newKey] : Colors.Yellow;
         }
 
         void UpdateDieLayout() {
@@ -171,8 +169,7 @@ namespace MultiDiePlugin.Dalmevia16 {
         private void Die_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
             DieControl mDie = sender as DieControl;
             //Source of Mouse Click
-            DependencyObject psSource = e.OriginalSource as DependencyObject;
-            DependencyObject currentObject = psSource;
+            DependencyObject currentObject = e.OriginalSource as DependencyObject;
             // start from child iterate up to check if clicked element is by chance textblock
             //  so that, we don't launch panorex die selection
             while (currentObject != null) {
