@@ -101,10 +101,10 @@ namespace MultiDiePlugin.Dalmevia16 {
                 //DieId
                 die.DieId = i + 100;
                 die.PreviewMouseLeftButtonDown += Die_PreviewMouseLeftButtonDown;
-                //events to track lefendbpair change
+                //events to track legend key change
                 die.DieColorKeyChanged += DieColorKeyChanged;
                 //event to track description change
-                die.DieDescriptionChanged += mDieDescriptionChanged;
+                die.DieDescriptionChanged += Die_DescriptionChanged;
             }
             //Legend
             Legend = new Legend();
@@ -167,7 +167,7 @@ namespace MultiDiePlugin.Dalmevia16 {
         /// click.
         /// </summary>
         private void Die_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e) {
-            DieControl mDie = sender as DieControl;
+            DieControl die = sender as DieControl;
             //Source of Mouse Click
             DependencyObject currentObject = e.OriginalSource as DependencyObject;
             // start from child iterate up to check if clicked element is by chance textblock
@@ -185,12 +185,12 @@ namespace MultiDiePlugin.Dalmevia16 {
                 currentObject = VisualTreeHelper.GetParent(currentObject);
             }
 
-            if (mDie != null) {
-                OnDieClicked(new DieEventArgs(mDie.DieId, mDie.Label));
+            if (die != null) {
+                OnDieClicked(new DieEventArgs(die.DieId, die.Label));
             }
         }
 
-        void mDieDescriptionChanged(string newText, IDieUnit dieCntrl) {
+        void Die_DescriptionChanged(string newText, IDieUnit dieCntrl) {
             // checks if any of subscribers exist before raising event
             DieDescriptionChanged?.Invoke(newText, dieCntrl);
         }
@@ -200,7 +200,7 @@ namespace MultiDiePlugin.Dalmevia16 {
                 // Only the last two digits are used, so 105 and 5 both map to die 5, and 205 does
                 // too.
                 int idx = dieNumber % 100;
-                //If no mDie with range of [1, DieCount]
+                //If no die with range of [1, DieCount]
                 if (idx < 1 || idx > DieCount) {
                     return null;
                 } else {
@@ -244,14 +244,14 @@ namespace MultiDiePlugin.Dalmevia16 {
         }
 
         private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e) {
-            AjustMultiDieSize(e.NewSize);
+            AdjustMultiDieSize(e.NewSize);
         }
 
         /// <summary>
         /// Scaling uses the smaller side so the square plate always fits the window; e.g. a
         /// 1022x800 window gives 800/511 ≈ 1.566.
         /// </summary>
-        void AjustMultiDieSize(System.Windows.Size newSize) {
+        void AdjustMultiDieSize(System.Windows.Size newSize) {
             double minSize = Math.Min(newSize.Height, newSize.Width);
             double scale = minSize / WIDTH;
             multiDieContainer.LayoutTransform = new ScaleTransform(scale, scale);
